@@ -273,7 +273,7 @@ namespace dhw07dem
                 r.Y = rYpos + yVel;
             }
 
-            if (counter == 10900)
+            if (counter >= 10900)
             {
                 Events.QuitApplication();
             }
