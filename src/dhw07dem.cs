@@ -1,6 +1,5 @@
 using System;
 using SdlDotNet.Core;
-using SdlDotNet.Graphics.Primitives;
 using SdlDotNet.Graphics;
 using SdlDotNet.Graphics.Sprites;
 using SdlDotNet.Input;

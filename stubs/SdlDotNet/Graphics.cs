@@ -137,11 +137,3 @@ namespace SdlDotNet.Graphics.Sprites
         public int Y { get; set; }
     }
 }
-
-namespace SdlDotNet.Graphics.Primitives
-{
-    // The demo names this namespace and uses nothing from it.
-    internal static class Unused
-    {
-    }
-}
