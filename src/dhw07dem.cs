@@ -22,7 +22,7 @@ namespace dhw07dem
         private Random rnd;
         private int xVel, yVel;
         private int counter = -65;
-        private int counter2 = 0;
+        private int blinkStep = 0;
         private int rXpos = 70;
         private int bXpos = 150;
         private int gXpos = 20;
@@ -116,7 +116,7 @@ namespace dhw07dem
                     else if (rXpos == 100)
                         { rYpos--; }
                 }
-                if (counter > 680 && counter < 950 && counter2 == 0)
+                if (counter > 680 && counter < 950 && blinkStep == 0)
                 {
                     screen.Blit(f.Render("Hello EvriRel", Color.Black, true), new Point(textX, textY));
                     textY += 2;
@@ -127,7 +127,7 @@ namespace dhw07dem
                 {
                     screen.Blit(f.Render("Hello EvriRel", Color.Black, true), new Point(textX, textY));
                 }
-                if (counter > 1050 && counter < 1300 && counter2 == 0)
+                if (counter > 1050 && counter < 1300 && blinkStep == 0)
                 {
                     screen.Blit(f.Render("this is TortaNex speaking", Color.Black, true), new Point(textX, textY));
                     screen.Blit(f.Render("this is TortaNex speaking", Color.Wheat, true), new Point(textX-50, textY+110));
@@ -172,10 +172,10 @@ namespace dhw07dem
                 {
                     screen.Blit(melvira);
                 }
-                if (counter2<6)
-                    counter2++;
+                if (blinkStep<6)
+                    blinkStep++;
                 else
-                    counter2 = 0;
+                    blinkStep = 0;
 
                 if (counter > 7135)
                 {
