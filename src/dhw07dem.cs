@@ -20,7 +20,7 @@ namespace dhw07dem
         private Music musik;
         private Sprite melvira;
         private Random rnd;
-        private int xVel, yVel;
+        private int xJitter, yJitter;
         private int counter = -65;
         private int blinkStep = 0;
         private int rXpos = 70;
@@ -258,18 +258,18 @@ namespace dhw07dem
 
                 screen.Unlock();
                 screen.Update();
-                xVel = rnd.Next(-20, 20);
-                yVel = rnd.Next(-20, 20);
-                g.X = gXpos + xVel;
-                g.Y = gYpos + yVel;
-                xVel = rnd.Next(-20, 20);
-                yVel = rnd.Next(-20, 20);
-                b.X = bXpos + xVel;
-                b.Y = bYpos + yVel;
-                xVel = rnd.Next(-20, 20);
-                yVel = rnd.Next(-20, 20);
-                r.X = rXpos + xVel;
-                r.Y = rYpos + yVel;
+                xJitter = rnd.Next(-20, 20);
+                yJitter = rnd.Next(-20, 20);
+                g.X = gXpos + xJitter;
+                g.Y = gYpos + yJitter;
+                xJitter = rnd.Next(-20, 20);
+                yJitter = rnd.Next(-20, 20);
+                b.X = bXpos + xJitter;
+                b.Y = bYpos + yJitter;
+                xJitter = rnd.Next(-20, 20);
+                yJitter = rnd.Next(-20, 20);
+                r.X = rXpos + xJitter;
+                r.Y = rYpos + yJitter;
             }
 
             if (counter >= 10900)
