@@ -34,8 +34,7 @@ namespace dhw07dem
 
         public static void Main()
         {
-            Program demo = new Program();
-            demo.Go();
+            new Program().Go();
         }
 
         public Program()
