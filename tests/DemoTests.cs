@@ -127,7 +127,7 @@ namespace dhw07dem.Tests
         private static void Hold(params int[] keys)
         {
             IntPtr state = SDL_GetKeyState(IntPtr.Zero);
-            for (int key = 0; key < 323; key++)
+            for (int key = 0; key < Sdl.SDLK_LAST; key++)
             {
                 Marshal.WriteByte(state, key, (byte)(Array.IndexOf(keys, key) >= 0 ? 1 : 0));
             }
